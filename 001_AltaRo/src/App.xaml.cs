@@ -1,6 +1,7 @@
 using AltaRo.Data;
 using AltaRo.Interfaces;
 using System;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -61,7 +62,7 @@ namespace AltaRo
             {
                 // Indexes the payload directly, so a push without a "title" or "body" key throws
                 // here instead of showing a notification.
-                DependencyService.Get<ILocalNotificationsService>().ShowNotification(e.Data["title"].ToString(), e.Data["body"].ToString());
+                DependencyService.Get<ILocalNotificationsService>().ShowNotification(e.Data["title"].ToString(), e.Data["body"].ToString(), e.Data.ToDictionary(d => d.Key, d => d.Value?.ToString()));
             }
 
         }

@@ -97,7 +97,7 @@ namespace AltaRo
             login.plataformaToken = "";
 
             HttpClient client = new HttpClient();
-            var uri = new Uri("https://service.example/mobile/Login");
+            var uri = new Uri(Settings.API_URL + "/Login");
             var json = JsonConvert.SerializeObject(login);
             var request = new HttpRequestMessage
             {

@@ -14,6 +14,7 @@ using Xamarin.Essentials;
 using AltaRo.Services.Interfaces;
 using ZXing.Net.Mobile.Forms;
 using ZXing.Mobile;
+using PermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 
 namespace AltaRo
 {
@@ -35,10 +36,7 @@ namespace AltaRo
 
             InitializeComponent();
             onLogin();
-            // Navigated is also wired in the XAML, so with this line WebPage_Navigated runs twice
-            // per navigation.
             WebPage.Navigating += WebPage_Navigating;
-            WebPage.Navigated += WebPage_Navigated;
             DependencyService.Get<IStatusBarStyleManager>().SetColoredStatusBar("#000000");
         }
 
@@ -66,6 +64,7 @@ namespace AltaRo
                      direction.StartsWith("geo:", StringComparison.InvariantCultureIgnoreCase) ||
                      direction.StartsWith("mailto:", StringComparison.InvariantCultureIgnoreCase))
             {
+                e.Cancel = true;
                 try
                 {
                     // Both branches call OpenAsync, so CanOpenAsync does not change the outcome.
@@ -73,9 +72,6 @@ namespace AltaRo
                         await Launcher.OpenAsync(new Uri(e.Url));
                     else
                         await Launcher.OpenAsync(new Uri(e.Url));
-                    // This runs after two awaits, so the WebView may already have tried the scheme
-                    // itself.
-                    e.Cancel = true;
                 }
                 catch (Exception de) when (de.Message.StartsWith("No Activity found to handle Intent", StringComparison.InvariantCulture))
                 {

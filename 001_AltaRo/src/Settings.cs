@@ -6,7 +6,7 @@ namespace AltaRo
         /// API_URL serves the JSON login endpoint, APP_URL serves the QR handler, and APP_URL_START
         /// is the login entry page.
         /// </summary>
-        public const string API_URL = "https://app.salescrm.example/demoapi";
+        public static readonly string API_URL = System.Environment.GetEnvironmentVariable("ALTARO_API_URL") ?? "https://app.salescrm.example/demoapi";
         public const string APP_URL = "https://app.salescrm.example/demov1";
         public const string APP_URL_START = "https://demo.salescrm.example/ws/AppV1/";
         public const string EMPRESA_NAME = "Empresa Exemplo";

@@ -75,7 +75,7 @@ namespace AltaRo.Data
                
                 // The predicate matches every row, so this clears the whole user table while
                 // keeping its structure.
-                conn.Table<Usuario>().Delete(x => x == x);
+                conn.Table<Usuario>().Delete(x => true);
                 conn.Close();
             }
         }

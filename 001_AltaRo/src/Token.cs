@@ -1,0 +1,8 @@
+namespace AltaRo
+{
+    public class Token
+    {
+        public string plataforma { get; set; }
+        public string token { get; set; }
+    }
+}
