@@ -4,7 +4,8 @@ namespace AltaRo
     {
         /// <summary>
         /// API_URL serves the JSON login endpoint, APP_URL serves the QR handler, and APP_URL_START
-        /// is the login entry page.
+        /// is the login entry page. ALTARO_API_URL, where the environment sets it, points API_URL at
+        /// another server.
         /// </summary>
         public static readonly string API_URL = System.Environment.GetEnvironmentVariable("ALTARO_API_URL") ?? "https://app.salescrm.example/demoapi";
         public const string APP_URL = "https://app.salescrm.example/demov1";

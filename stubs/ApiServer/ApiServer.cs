@@ -70,9 +70,10 @@ public static class ApiServer
             }
             return Results.Ok(usuario with { Senha = null });
         });
+        Usuario PorChave(Usuario dados) => Usuarios.FirstOrDefault(u => u.ChaveMobile != null && u.ChaveMobile == dados.ChaveMobile);
         api.MapPost("/Token", (Usuario dados) =>
         {
-            var usuario = Usuarios.FirstOrDefault(u => u.ChaveMobile != null && u.ChaveMobile == dados.ChaveMobile);
+            var usuario = PorChave(dados);
             if (usuario == null)
                 return Results.Text("Chave desconhecida", statusCode: 401);
             usuario.tokenPush = dados.tokenPush;
@@ -81,7 +82,7 @@ public static class ApiServer
         });
         api.MapPost("/Alive", (Usuario dados) =>
         {
-            var usuario = Usuarios.FirstOrDefault(u => u.ChaveMobile != null && u.ChaveMobile == dados.ChaveMobile);
+            var usuario = PorChave(dados);
             if (usuario == null)
                 return Results.Text("Chave desconhecida", statusCode: 401);
             usuario.AliveReports++;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using AltaRo.Droid;
 using AltaRo.Models;
 using Newtonsoft.Json;
@@ -33,6 +34,16 @@ namespace AltaRo.Tests
             var args = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url);
             portal.FindByName<WebView>("WebPage").SendNavigating(args);
             return args.Cancel;
+        }
+
+        [Fact]
+        public void NavigatedRunsItsScriptOncePerPage()
+        {
+            var webView = portal.FindByName<WebView>("WebPage");
+            var scripts = 0;
+            webView.EvaluateJavaScriptRequested += script => Task.FromResult((++scripts).ToString());
+            webView.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, webView.Source, Screen.Address(portal), WebNavigationResult.Success));
+            Assert.Equal(1, scripts);
         }
 
         [Fact]
