@@ -19,7 +19,7 @@ public static class Phone
         Reset();
         Launch(args.Length > 0 ? args[0] : null);
         var page = WaitFor(() => Application.Current.MainPage, p => !(p is Splash));
-        var address = (page.FindByName<WebView>("WebPage")?.Source as UrlWebViewSource)?.Url;
+        var address = Address(page);
         Console.WriteLine(address == null ? page.GetType().Name : $"{page.GetType().Name} {address}");
     }
 
@@ -43,6 +43,9 @@ public static class Phone
         activity.PerformStart();
         return activity;
     }
+
+    // The address of the page's web view, if it has one.
+    public static string Address(Page page) => (page.FindByName<WebView>("WebPage")?.Source as UrlWebViewSource)?.Url;
 
     public static T WaitFor<T>(Func<T> read, Func<T, bool> done, int seconds = Settings.SPLASHS + 10)
     {

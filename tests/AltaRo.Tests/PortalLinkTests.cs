@@ -42,7 +42,7 @@ namespace AltaRo.Tests
             var webView = portal.FindByName<WebView>("WebPage");
             var scripts = 0;
             webView.EvaluateJavaScriptRequested += script => Task.FromResult((++scripts).ToString());
-            webView.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, webView.Source, Screen.Address(portal), WebNavigationResult.Success));
+            webView.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, webView.Source, Phone.Address(portal), WebNavigationResult.Success));
             Assert.Equal(1, scripts);
         }
 
@@ -107,7 +107,7 @@ namespace AltaRo.Tests
             var frame = new BarcodeWriterPixelData { Format = BarcodeFormat.QR_CODE, Options = new EncodingOptions { Width = 240, Height = 240 } }.Write("PED-4821");
             scanner.Frame(frame.Pixels, frame.Width, frame.Height);
 
-            Phone.WaitFor(() => Screen.Address(portal), a => a == Settings.APP_URL + "/handler/qrcode.ashx?key=PED-4821");
+            Phone.WaitFor(() => Phone.Address(portal), a => a == Settings.APP_URL + "/handler/qrcode.ashx?key=PED-4821");
             Assert.Empty(portal.Navigation.ModalStack);
         }
     }

@@ -59,8 +59,6 @@ namespace AltaRo.Tests
 
         public static T WaitFor<T>() where T : Page => (T)Phone.WaitFor(() => Application.Current.MainPage, p => p is T);
 
-        public static string Address(Page page) => (page.FindByName<WebView>("WebPage").Source as UrlWebViewSource)?.Url;
-
         // Presses a button on the next alert on the screen.
         public static AlertArguments Answer(MainActivity activity, bool accept)
         {

@@ -27,7 +27,7 @@ namespace AltaRo.Tests
             Assert.Equal(servidor.ChaveMobile, guardado.ChaveMobile);
             Assert.Equal((CrossFirebasePushNotification.Current.Token, "Android"), (servidor.tokenPush, servidor.plataformaToken));
             Assert.False(GlobalInfo.NovoToken);
-            Assert.Equal($"{Settings.APP_URL_START}?uid=1&auth={guardado.ChaveMobile}", Screen.Address(portal));
+            Assert.Equal($"{Settings.APP_URL_START}?uid=1&auth={guardado.ChaveMobile}", Phone.Address(portal));
         }
 
         [Fact]

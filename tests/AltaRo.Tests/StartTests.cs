@@ -19,7 +19,7 @@ namespace AltaRo.Tests
         public void WithLinkEndsOnThatLink()
         {
             Screen.Start(null, "https://portal.example/aviso?id=3");
-            Assert.Equal("https://portal.example/aviso?id=3", Screen.Address(Screen.WaitFor<PageWebView>()));
+            Assert.Equal("https://portal.example/aviso?id=3", Phone.Address(Screen.WaitFor<PageWebView>()));
         }
 
         [Fact]
@@ -31,7 +31,7 @@ namespace AltaRo.Tests
             var activity = Screen.Start(usuario);
 
             var portal = Screen.WaitFor<PageWebView>();
-            Assert.Equal($"{Settings.APP_URL_START}?uid=1&auth={usuario.ChaveMobile}", Screen.Address(portal));
+            Assert.Equal($"{Settings.APP_URL_START}?uid=1&auth={usuario.ChaveMobile}", Phone.Address(portal));
             Assert.Equal(CrossFirebasePushNotification.Current.Token, servidor.tokenPush);
             Assert.Equal(1, servidor.AliveReports - vistos);
 
