@@ -81,6 +81,7 @@ namespace AltaRo
             catch (Exception es)
             {
                 DisplayAlert("Login", es.Message, "ok");
+                Login.IsEnabled = true;
             }
 
         }
@@ -103,7 +104,7 @@ namespace AltaRo
             {
                 Content = new StringContent(json, Encoding.UTF8, "application/json")
             };
-            request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             try
             {
                 HttpResponseMessage retorno = client.PostAsync(uri, request.Content).Result;

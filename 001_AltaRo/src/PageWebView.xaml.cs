@@ -159,6 +159,7 @@ namespace AltaRo
                 
                 zxingScannerPage.OnScanResult += async (result) =>
                 {
+                    zxingScannerPage.IsScanning = false;
                     // OnScanResult is raised off the UI thread. Popping the modal and setting the
                     // WebView source must run on the main thread.
                     Device.BeginInvokeOnMainThread(async () =>
@@ -167,7 +168,7 @@ namespace AltaRo
                         await zxingScannerPage.Navigation.PopModalAsync();
 
                         // Carregar o URL na WebView
-                        WebPage.Source = $"{Settings.APP_URL}/handler/qrcode.ashx?key={result.Text}";
+                        WebPage.Source = $"{Settings.APP_URL}/handler/qrcode.ashx?key={Uri.EscapeDataString(result.Text)}";
                     });
                 };
                 
@@ -237,7 +238,7 @@ namespace AltaRo
                 Content = new StringContent(json, Encoding.UTF8, "application/json")
             };
 
-            request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
             try
             {

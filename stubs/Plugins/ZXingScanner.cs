@@ -38,10 +38,13 @@ namespace ZXing.Net.Mobile.Forms
         }
 
         public bool IsTorchOn { get; set; }
+        public bool IsScanning { get; set; } = true;
         public event Action<Result> OnScanResult;
 
         public void Frame(byte[] bgra, int width, int height)
         {
+            if (!IsScanning)
+                return;
             var reader = new BarcodeReaderGeneric { AutoRotate = options.AutoRotate };
             reader.Options.TryHarder = options.TryHarder;
             reader.Options.PossibleFormats = options.PossibleFormats;

@@ -109,6 +109,7 @@ namespace AltaRo.Tests
 
             Phone.WaitFor(() => Phone.Address(portal), a => a == Settings.APP_URL + "/handler/qrcode.ashx?key=PED-4821");
             Assert.Empty(portal.Navigation.ModalStack);
+            Assert.False(scanner.IsScanning);
         }
     }
 }

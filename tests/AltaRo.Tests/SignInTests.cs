@@ -37,6 +37,9 @@ namespace AltaRo.Tests
             var login = Screen.WaitFor<PageLogin>();
             var pedidos = ApiServer.Log.Count;
 
+            Screen.SignIn(login, "111.444.777-3x", "senha123");
+            Screen.Answer(activity, true);
+            Assert.True(login.FindByName<Button>("Login").IsEnabled);
             Screen.SignIn(login, "111.444.777-36", "senha123");
             Assert.Equal("Dados Inválidos", Screen.Answer(activity, true).Message);
             Screen.SignIn(login, "111.444.777-35", "");
