@@ -1,5 +1,5 @@
 // Stand-in for the Android device (Mono.Android), which can't be had here: only the members that
-// 002_AltaRoDroid calls. The device's parts keep what they are given, so a run can read it.
+// AltaRo.Droid calls. The device's parts keep what they are given, so a run can read it.
 using System;
 using System.Collections.Generic;
 using Android.Content;
