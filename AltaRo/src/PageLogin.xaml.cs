@@ -100,14 +100,10 @@ namespace AltaRo
             HttpClient client = new HttpClient();
             var uri = new Uri(Settings.API_URL + "/Login");
             var json = JsonConvert.SerializeObject(login);
-            var request = new HttpRequestMessage
-            {
-                Content = new StringContent(json, Encoding.UTF8, "application/json")
-            };
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             try
             {
-                HttpResponseMessage retorno = client.PostAsync(uri, request.Content).Result;
+                HttpResponseMessage retorno = client.PostAsync(uri, new StringContent(json, Encoding.UTF8, "application/json")).Result;
                 if (retorno.IsSuccessStatusCode)
                 {
                     Usuario user = JsonConvert.DeserializeObject<Usuario>(await retorno.Content.ReadAsStringAsync());

@@ -32,7 +32,7 @@ namespace AltaRo
         {
             URL = Settings.APP_URL_START;
             auth = chaveMobile;
-            uid = id.ToString(); ;
+            uid = id.ToString();
 
             InitializeComponent();
             onLogin();
@@ -92,7 +92,6 @@ namespace AltaRo
                 direction = direction.Replace("pdf://", "https://");
                 string nomeArquivo = direction.Split('/').Last();
                 DependencyService.Get<IFileManager>().DeviceOpenFile(direction, nomeArquivo);
-                e.Cancel = true;
                 // DeviceOpenFile is synchronous here, so the loading popup is shown and hidden in
                 // the same UI pass.
                 popupLoadingView.IsVisible = false;
@@ -233,18 +232,13 @@ namespace AltaRo
 
             var json = JsonConvert.SerializeObject(keyLogin[0]);
 
-            var request = new HttpRequestMessage
-            {
-                Content = new StringContent(json, Encoding.UTF8, "application/json")
-            };
-
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
             try
             {
                 // .Result blocks the calling thread until the POST finishes. Only a success status
                 // returns true.
-                var response = client.PostAsync(url, request.Content).Result;
+                var response = client.PostAsync(url, new StringContent(json, Encoding.UTF8, "application/json")).Result;
 
                 if (response.IsSuccessStatusCode)
                 {

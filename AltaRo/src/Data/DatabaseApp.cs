@@ -58,7 +58,7 @@ namespace AltaRo.Data
             using (var conn = new SQLiteConnection(path, true))
             {
                 conn.CreateTable<Usuario>();
-                var id = conn.Insert(chave); ;
+                var id = conn.Insert(chave);
                 conn.Close();
                 if (id > 0)
                 {
