@@ -40,7 +40,7 @@ namespace AltaRo
 
             Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current.Subscribe("all");
 
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current.RegisterForPushNotifications();
             }
@@ -58,7 +58,7 @@ namespace AltaRo
 
         private void Current_OnNotificationReceived(object source, Plugin.FirebasePushNotification.FirebasePushNotificationDataEventArgs e)
         {
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
             {
                 // Indexes the payload directly, so a push without a "title" or "body" key throws
                 // here instead of showing a notification.

@@ -53,7 +53,7 @@ namespace AltaRo
 
                 // On Android, YouTube links are blocked inside the WebView. On other platforms
                 // they load normally.
-                if (Device.RuntimePlatform == "Android")
+                if (Device.RuntimePlatform == Device.Android)
                 {
                     
                     e.Cancel = true;
