@@ -83,11 +83,11 @@ namespace AltaRo
         /// This constructor does not set up push, so the topic subscription and the handlers only
         /// exist when the app starts through App().
         /// </summary>
-        public App(string DirectString) : base()
+        public App(string link) : base()
         {
             System.Diagnostics.Debug.WriteLine(" INICIO DE APP String");
             InitializeComponent();
-            MainPage = new Splash(DirectString); 
+            MainPage = new Splash(link); 
         }
         public App(string token, string plataform)
         {

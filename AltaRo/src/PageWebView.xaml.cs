@@ -46,9 +46,9 @@ namespace AltaRo
         /// </summary>
         private async void WebPage_Navigating(object sender, WebNavigatingEventArgs e)
         {
-            string direction = e.Url;
+            string link = e.Url;
 
-            if (direction.StartsWith("https://www.youtube.com", StringComparison.InvariantCultureIgnoreCase))
+            if (link.StartsWith("https://www.youtube.com", StringComparison.InvariantCultureIgnoreCase))
             {
 
                 // On Android, YouTube links are blocked inside the WebView. On other platforms
@@ -59,10 +59,10 @@ namespace AltaRo
                     e.Cancel = true;
                 }
             }
-            else if (direction.StartsWith("whatsapp://", StringComparison.InvariantCultureIgnoreCase) ||
-                     direction.StartsWith("tel:", StringComparison.InvariantCultureIgnoreCase) ||
-                     direction.StartsWith("geo:", StringComparison.InvariantCultureIgnoreCase) ||
-                     direction.StartsWith("mailto:", StringComparison.InvariantCultureIgnoreCase))
+            else if (link.StartsWith("whatsapp://", StringComparison.InvariantCultureIgnoreCase) ||
+                     link.StartsWith("tel:", StringComparison.InvariantCultureIgnoreCase) ||
+                     link.StartsWith("geo:", StringComparison.InvariantCultureIgnoreCase) ||
+                     link.StartsWith("mailto:", StringComparison.InvariantCultureIgnoreCase))
             {
                 e.Cancel = true;
                 try
@@ -78,25 +78,25 @@ namespace AltaRo
                     Console.WriteLine(de);
                 }
             }
-            else if (direction.StartsWith("ics://", StringComparison.InvariantCultureIgnoreCase))
+            else if (link.StartsWith("ics://", StringComparison.InvariantCultureIgnoreCase))
             {
                 // Not awaited, so a JSON or permission error here is not observed by this handler.
-                AddtoCalendarAsync(direction);
+                AddtoCalendarAsync(link);
                 e.Cancel = true;
             }
-            else if (direction.StartsWith("pdf://", StringComparison.InvariantCultureIgnoreCase))
+            else if (link.StartsWith("pdf://", StringComparison.InvariantCultureIgnoreCase))
             {
                 e.Cancel = true;
                 lblLoadingText.Text = "Carregando....";
                 popupLoadingView.IsVisible = true;
-                direction = direction.Replace("pdf://", "https://");
-                string nomeArquivo = direction.Split('/').Last();
-                DependencyService.Get<IFileManager>().DeviceOpenFile(direction, nomeArquivo);
+                link = link.Replace("pdf://", "https://");
+                string nomeArquivo = link.Split('/').Last();
+                DependencyService.Get<IFileManager>().DeviceOpenFile(link, nomeArquivo);
                 // DeviceOpenFile is synchronous here, so the loading popup is shown and hidden in
                 // the same UI pass.
                 popupLoadingView.IsVisible = false;
             }
-            else if (direction.StartsWith("app-qrcode://", StringComparison.InvariantCultureIgnoreCase))
+            else if (link.StartsWith("app-qrcode://", StringComparison.InvariantCultureIgnoreCase))
             {
                 qrcodeOpen();
                 e.Cancel = true;
@@ -185,10 +185,10 @@ namespace AltaRo
         /// This constructor skips login and the navigation hooks, so scheme links are not
         /// intercepted.
         /// </summary>
-        public PageWebView(string Direction)
+        public PageWebView(string link)
         {
             InitializeComponent();
-            WebPage.Source = Direction;
+            WebPage.Source = link;
         }
 
         protected override void OnAppearing()
@@ -219,7 +219,7 @@ namespace AltaRo
             return true;
         }
 
-        public async Task<bool> ValidarChave(string direction)
+        public async Task<bool> ValidarChave(string link)
         {
             // This indexes [0] without a count check, so it throws when no key is stored.
             var keyLogin = App.Database.GetChave();
