@@ -52,7 +52,7 @@ namespace AltaRo
             Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current.OnNotificationReceived += Current_OnNotificationReceived;
 
         }
-        void Current_OnNotificationAction(object source, Plugin.FirebasePushNotification.FirebasePushNotificationResponseEventHandler e)
+        void Current_OnNotificationAction(object source, Plugin.FirebasePushNotification.FirebasePushNotificationResponseEventArgs e)
         {
         }
 

@@ -8,12 +8,15 @@ namespace Plugin.FirebasePushNotification
 {
     public delegate void FirebasePushNotificationTokenEventHandler(object source, FirebasePushNotificationTokenEventArgs e);
     public delegate void FirebasePushNotificationDataEventHandler(object source, FirebasePushNotificationDataEventArgs e);
-    public delegate void FirebasePushNotificationResponseEventHandler(object source, EventArgs e);
 
     public class FirebasePushNotificationTokenEventArgs : EventArgs
     {
         public FirebasePushNotificationTokenEventArgs(string token) => Token = token;
         public string Token { get; }
+    }
+
+    public class FirebasePushNotificationResponseEventArgs : EventArgs
+    {
     }
 
     public class FirebasePushNotificationDataEventArgs : EventArgs
